@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class CastDecalManager : MonoBehaviour {
+
+    public GameObject decal;
+
+    public float duration;
+
+    public float decalLifeSpan;
+
+    float waitInterval;
+    float nextSpawn;
+    List<Vector3> positionList = new List<Vector3>();
+    int nextIndex;
+
+    public void startEmission(ShapeRecognition shapeGeometry)
+    {
+        positionList = shapeGeometry.getEffectPositionList();
+        waitInterval = duration / positionList.Count;
+        nextSpawn = Time.time;
+        nextIndex = 0;
+    }
+
+    void Update()
+    {
+        if(nextIndex == positionList.Count)
+        {
+            return;
+        }
+
+        while(Time.time > nextSpawn && nextIndex != positionList.Count)
+        {
+            GameObject spawnedDecal = Instantiate(decal, positionList[nextIndex], Quaternion.identity);
+            spawnedDecal.transform.parent = transform;
+            Destroy(spawnedDecal, decalLifeSpan);
+            nextIndex++;
+            nextSpawn += waitInterval;
+        }
+    }
+
+}

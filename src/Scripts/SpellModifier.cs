@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public abstract class SpellModifier {
+
+    public abstract void applyModifiers(ref SpellData spellData, ref EffectData[] EffectData);
+
+}
