@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Shape {
+
+    public Vector3 center;
+    public float rotation;
+    public int orientation;
+    public float range;
+}
