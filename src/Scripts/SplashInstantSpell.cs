@@ -7,7 +7,7 @@ public class SplashInstantSpell : Spell
     {
         ghost.dealDamage(spellData.damage, spellData.damageType);
 
-        Vector3 orientation = new Vector3(Mathf.Cos(shape.rotation), Mathf.Sin(shape.rotation),0);
+        Vector3 orientation = new Vector3(Mathf.Cos(shape.rotation * Mathf.Deg2Rad), Mathf.Sin(shape.rotation * Mathf.Deg2Rad),0);
 
         foreach (EffectData e in effectsData)
         {
