@@ -26,8 +26,9 @@ public static class Example
         Animator bar = cooldownBar.GetComponent<Animator>();
         bool mirrored = false;
         string shown = "";
-        for (float end = Time.time + 60; Time.time < end && !defeatScreen.activeSelf; Engine.frame())
+        for (float end = Time.time + 60; Time.time < end && !defeatScreen.activeSelf;)
         {
+            Engine.frame();
             Transform target = GameObject.FindGameObjectsWithTag("Enemy").Select(g => g.transform).OrderBy(g => -g.position.x).FirstOrDefault();
             if (target?.position.x > -5 && bar.GetBool("Ready"))
             {
