@@ -176,7 +176,10 @@ public class GameTests
         Ghost ghost = ghostAt(1, 0), outside = ghostAt(-4, 0);
         drawZ(new Vector3(1, 0, 0), 2, 0, true);
         Vector3[] vertices = ((ShapeRecognitionLineBased)recognition).getVertices();
+        Assert.Equal(-1, recognition.Shape.orientation);
         near(2, 1, vertices[0]);
+        near(0, 1, vertices[1]);
+        near(2, -1, vertices[2]);
         near(0, -1, vertices[3]);
         Transform spellObject = spellChild(2), decals = spellChild(0);
         near(1, 0, spellObject.position);
