@@ -53,7 +53,7 @@ public class Shield : MonoBehaviour {
         }
         livesText.text = "Lives: " + health;
 
-        float healthProcent = ((float)health) / ((float)maxHealth);
+        float healthProcent = (float)health / maxHealth;
         float newAlpha = alphaOverLife.Evaluate(healthProcent);
         crackAmount = cracksOverLife.Evaluate(healthProcent);
         alphaDelta = alphaBase - newAlpha;
