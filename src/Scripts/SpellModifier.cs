@@ -2,6 +2,6 @@ using UnityEngine;
 
 public abstract class SpellModifier {
 
-    public abstract void applyModifiers(ref SpellData spellData, ref EffectData[] EffectData);
+    public abstract void applyModifiers(ref SpellData spellData, ref EffectData[] effectsData);
 
 }
