@@ -69,7 +69,7 @@ public class GameTests
         Engine.run(8);
         GameObject[] ghosts = GameObject.FindGameObjectsWithTag("Enemy");
         Assert.InRange(ghosts.Length, 15, 24);
-        Assert.All(ghosts, g => Assert.InRange(g.GetComponent<Ghost>().transform.position.y, -4, 4));
+        Assert.All(ghosts, g => Assert.InRange(g.transform.position.y, EnemySpawn.minY, EnemySpawn.maxY));
     }
 
     [Fact]
